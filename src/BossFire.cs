@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class BossFire : MonoBehaviour
+{
+    public GameObject bullet;
+    public float cooldown = 2f;
+    private float time;
+    private float nextime;
+    private GameObject target;
+    private Bounce bnc;
+    // Start is called before the first frame update
+    void Start()
+    {
+        time = Time.time;
+        nextime = time + cooldown;
+        target = GameObject.FindGameObjectWithTag("Player");
+        bnc = target.GetComponent<Bounce>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Starts from Time.time and adds scaled deltaTime, so a timeScale of 0 stops volleys.
+        time += Time.deltaTime;
+        if (time >= nextime)
+        {
+            TripleShot(target.transform.position);
+            nextime = time + cooldown;
+        }
+    }
+
+    void TripleShot(Vector3 pos) 
+    {
+        Vector3 pos1 = pos;
+        // Side aims rotate the target position ±30° about the z axis through the world origin, not
+        // about the boss.
+        Vector3 pos2 = Quaternion.AngleAxis(30, Vector3.forward) * pos1;
+        Vector3 pos3 = Quaternion.AngleAxis(-30, Vector3.forward) * pos1;
+        Fire(pos1);
+        Fire(pos2);
+        Fire(pos3);
+    }
+
+    void Fire(Vector3 pos)
+    {
+        GameObject tempBullet = Instantiate(bullet, transform.position, transform.rotation);
+
+        // Speed equals the raw offset, so farther targets give faster bullets; a target 4 units
+        // right gives xspeed 4.
+        Vector2 dir = (Vector2)pos - (Vector2)transform.position;
+        float xspeed = dir.x;
+        float yspeed = dir.y;
+
+        // Atan2 measures from +x, so dir (1,0) gives 0° and rot 90°.
+        float rotation = (Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg) + 90;
+        Quaternion rot = Quaternion.AngleAxis(rotation, Vector3.forward);
+        tempBullet.transform.rotation = rot;
+
+        tempBullet.GetComponent<Bounce>().xspeed = xspeed;
+        tempBullet.GetComponent<Bounce>().yspeed = yspeed;
+        tempBullet.GetComponent<Bounce>().randomize_direction = false;
+        tempBullet.GetComponent<Bounce>().randomize_speed = false;
+    }
+}
