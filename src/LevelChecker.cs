@@ -103,6 +103,6 @@ public class LevelChecker : Singleton<LevelChecker>
 
     public void EnemyKilled()
     {
-
+        enemyKilled++;
     }
 }

@@ -39,9 +39,9 @@ public class OpenFire : MonoBehaviour {
 		//predict player movement
 		float ax = dist.x + this.bnc.speed.x*.5f;
 		float ay = dist.y + this.bnc.speed.y*.5f;
-		// Rotation uses the unpredicted offset; the 90 degree shift lines the sprite's up axis
+		// Rotation follows the led path; the 90 degree shift lines the sprite's up axis
 		// with the aim.
-		float rotZ = Mathf.Atan2(dist.y, dist.x) * Mathf.Rad2Deg + 90f;
+		float rotZ = Mathf.Atan2(ay, ax) * Mathf.Rad2Deg + 90f;
 		nb.transform.rotation = Quaternion.AngleAxis(rotZ, Vector3.forward);
 		nb.GetComponent<Bounce> ().xspeed = ax;
 		nb.GetComponent<Bounce> ().yspeed = ay;

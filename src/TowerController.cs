@@ -35,7 +35,7 @@ public class TowerController : MonoBehaviour
 
     public void TowerSelected(int tower)
     {
-        if(!towers[tower].IsLocked())
+        if(!towers[_lastActiveTower].IsLocked())
         {
             // The old tower is always deactivated first so only one tower fires at a time.
             towers[_lastActiveTower].Deactivate();
