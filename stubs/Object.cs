@@ -63,7 +63,7 @@ namespace UnityEngine
         public GameObject(string name = "New Game Object")
         {
             this.name = name;
-            components.Add(transform = new Transform { gameObject = this, name = name });
+            components.Add(transform = new Transform { gameObject = this });
             Engine.objects.Add(this);
         }
 
@@ -79,7 +79,6 @@ namespace UnityEngine
         {
             T component = (T)Activator.CreateInstance(typeof(T), true);
             component.gameObject = this;
-            component.name = name;
             components.Add(component);
             Engine.Wake();
             return component;

@@ -49,7 +49,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Vector2 point;
-        public Collider2D collider;
     }
 
     public static class Physics2D
@@ -59,8 +58,8 @@ namespace UnityEngine
         // The ray is taken straight into the screen: it hits a collider that lies under its origin.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
         {
-            Collider2D hit = Colliders().FirstOrDefault(c => c.Closest(origin) == origin);
-            return hit ? new RaycastHit2D { point = origin, collider = hit } : default;
+            bool hit = Colliders().Any(c => c.Closest(origin) == origin);
+            return hit ? new RaycastHit2D { point = origin } : default;
         }
 
         static List<Collider2D> Colliders() => Engine.Live().SelectMany(g => g.components).OfType<Collider2D>().ToList();
