@@ -104,8 +104,6 @@ public static class Scenes
         Box(Make("WallBottom", 0, -4.5f, tag: "Map"), 14, 1);
         Box(Make("WallLeft", -6.5f, 0, tag: "Map"), 1, 10);
         Box(Make("WallRight", 6.5f, 0, tag: "Map"), 1, 10);
-        // The floor lies under every click on the arena.
-        Box(Make("Floor", tag: "Map"), 12, 8).isTrigger = true;
 
         GameObject camera = Make("Main Camera", tag: "MainCamera");
         camera.transform.position = new Vector3(0, 0, -10);

@@ -32,10 +32,9 @@ public class BossFire : MonoBehaviour
     void TripleShot(Vector3 pos) 
     {
         Vector3 pos1 = pos;
-        // Side aims rotate the target position ±30° about the z axis through the world origin, not
-        // about the boss.
-        Vector3 pos2 = Quaternion.AngleAxis(30, Vector3.forward) * pos1;
-        Vector3 pos3 = Quaternion.AngleAxis(-30, Vector3.forward) * pos1;
+        // Side aims rotate the target position ±30° about the z axis through the boss.
+        Vector3 pos2 = transform.position + Quaternion.AngleAxis(30, Vector3.forward) * (pos1 - transform.position);
+        Vector3 pos3 = transform.position + Quaternion.AngleAxis(-30, Vector3.forward) * (pos1 - transform.position);
         Fire(pos1);
         Fire(pos2);
         Fire(pos3);

@@ -22,8 +22,8 @@ public class CameraShake : Singleton<CameraShake>
 
     private void UpdateShake()
     {   
-        // Counts down by the fixed unscaled step each frame, ignoring timeScale.
-        shakeTime -= Time.fixedUnscaledDeltaTime;
+        // Counts down by the unscaled frame time, ignoring timeScale.
+        shakeTime -= Time.unscaledDeltaTime;
         // Fades from 1 to 0; Shake(0.5, 0.2) gives offsets up to 0.1 halfway.
         shakeWeight = shakeTime / startTime;
         if (shakeTime > 0f)

@@ -49,6 +49,11 @@ public class LaserTower : Tower
         Bounce bounce = go.GetComponent<Bounce>();
 
         bounce.SetSpeed(transform.up, _bulletVelocity);
+        while (_currentCooldown > 0)
+        {
+            yield return new WaitForSeconds(0.1f);
+            _currentCooldown -= 0.1f;
+        }
         yield return null;
     }
 

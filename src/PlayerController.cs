@@ -67,11 +67,10 @@ public class PlayerController : MonoBehaviour
             Vector3 mousePos = Input.mousePosition;
             mousePos.z = 0;
             var ray = Camera.main.ScreenPointToRay(mousePos);
-            // Hit point is zero if the ray meets no 2D collider, so the click then aims at the
-            // world origin.
-            var hit = Physics2D.Raycast(ray.origin, ray.direction);
-            Instantiate(clickeffect, hit.point, new Quaternion());
-            Vector3 diff = hit.point;
+            // The camera is orthographic, so the ray starts at the world point under the cursor.
+            Vector2 point = ray.origin;
+            Instantiate(clickeffect, point, new Quaternion());
+            Vector3 diff = point;
             diff.z = 0;
             diff -= this.transform.position;
 

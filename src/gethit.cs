@@ -72,6 +72,9 @@ public class gethit : MonoBehaviour {
                     UIManager.Instance.PlayerIsDead();
                     // Stops the game under the death popup.
                     Time.timeScale = 0.0f;
+                } else
+                {
+                    Destroy(this.gameObject);
                 }
             }
             Destroy(coll.gameObject);

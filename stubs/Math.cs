@@ -129,7 +129,7 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float time => (float)now;
         public static float deltaTime { get; internal set; }
-        public static float fixedUnscaledDeltaTime => 0.02f;
+        public static float unscaledDeltaTime { get; internal set; }
 
         // Whether a moment in game time has come; frame lengths in float leave a little slack.
         internal static bool Reached(double moment) => moment <= now + 1e-6;

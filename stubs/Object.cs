@@ -229,8 +229,7 @@ namespace UnityEngine
         float UnitsPerPixel => 2 * orthographicSize / pixelHeight;
 
         public Ray ScreenPointToRay(Vector3 position) => new Ray(
-            transform.position + new Vector3(position.x - pixelWidth / 2f, position.y - pixelHeight / 2f) * UnitsPerPixel,
-            Vector3.forward);
+            transform.position + new Vector3(position.x - pixelWidth / 2f, position.y - pixelHeight / 2f) * UnitsPerPixel);
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
@@ -239,7 +238,7 @@ namespace UnityEngine
         }
     }
 
-    public record struct Ray(Vector3 origin, Vector3 direction);
+    public record struct Ray(Vector3 origin);
 
     // The mouse is a device: the start sets where it is and whether its button is held.
     public static class Input

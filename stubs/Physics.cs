@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's 2D physics (not to be had here): plain circles and axis-aligned
-// boxes that report when they begin to touch, and a raycast. Nothing is pushed apart.
+// boxes that report when they begin to touch. Nothing is pushed apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,21 +46,9 @@ namespace UnityEngine
         public ContactPoint2D[] contacts;
     }
 
-    public struct RaycastHit2D
-    {
-        public Vector2 point;
-    }
-
     public static class Physics2D
     {
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
-
-        // The ray is taken straight into the screen: it hits a collider that lies under its origin.
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
-        {
-            bool hit = Colliders().Any(c => c.Closest(origin) == origin);
-            return hit ? new RaycastHit2D { point = origin } : default;
-        }
 
         static List<Collider2D> Colliders() => Engine.Live().SelectMany(g => g.components).OfType<Collider2D>().ToList();
 

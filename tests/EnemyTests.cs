@@ -28,7 +28,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void BossFiresThreeBulletsAtThePlayerAndItsTurnedPositionsUnlessTimeStops()
+    public void BossFiresThreeBulletsAtThePlayerAndThirtyDegreesEitherSideUnlessTimeStops()
     {
         Play.Level("Level2");
         Play.Disarm();
@@ -37,7 +37,7 @@ public class EnemyTests
         Vector3[] aims = Play.Bullets.Select(b => new Vector3(b.GetComponent<Bounce>().xspeed, b.GetComponent<Bounce>().yspeed)).ToArray();
         Assert.Equal(3, aims.Length);
         foreach (float angle in new[] { 0f, 30f, -30f })
-            Assert.Contains(aims, aim => (Quaternion.AngleAxis(angle, Vector3.forward) * player - boss - aim).magnitude < 0.01f);
+            Assert.Contains(aims, aim => (Quaternion.AngleAxis(angle, Vector3.forward) * (player - boss) - aim).magnitude < 0.01f);
 
         Time.timeScale = 0;
         Play.Run(3);

@@ -111,7 +111,7 @@ public class PlayerTests
     static Image Image(string name) => GameObject.Find(name).GetComponent<Image>();
 
     [Fact]
-    public void LaserFiresOnItsAnimationEventRecoilsAndUnlocks()
+    public void LaserFiresOnItsAnimationEventRecoilsUnlocksAndCoolsDown()
     {
         Play.Level("Level1");
         Object.Destroy(Object.FindObjectOfType<OpenFire>());
@@ -129,6 +129,7 @@ public class PlayerTests
         Assert.False(laser.IsLocked());
         Play.Run(2.04f);
         Assert.Equal(2, Play.Bullets.Length);
+        Assert.InRange(Image("Tower1").fillAmount, 0.4f, 0.6f);
     }
 
     [Fact]
@@ -151,7 +152,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void ShieldStandsOutAlongItsTowerTurnsWithItAndGoes()
+    public void ShieldStandsOutAlongItsTowerTurnsWithItAndBreaksOrGoes()
     {
         Play.Level("Level1");
         Object.Destroy(Object.FindObjectOfType<OpenFire>());
@@ -167,6 +168,10 @@ public class PlayerTests
         Play.Run(1);
         Assert.True(Vector3.Dot(up, tower.transform.up) < 0.5f);
         Play.Near(tower.transform.position + tower.transform.up * 1.5f, shield.transform.position);
+        Play.Hit(shield);
+        Assert.True(shield);
+        Play.Hit(shield);
+        Assert.False(shield);
         Play.Run(2.1f);
         Assert.False(shield);
         Play.Run(2.5f);
