@@ -44,8 +44,8 @@ public class BossFire : MonoBehaviour
     {
         GameObject tempBullet = Instantiate(bullet, transform.position, transform.rotation);
 
-        // Speed equals the raw offset, so farther targets give faster bullets; a target 4 units
-        // right gives xspeed 4.
+        // The speeds take the raw offset, a target 4 units right gives xspeed 4; Bounce.Start
+        // scales it to the bullet's velocity.
         Vector2 dir = (Vector2)pos - (Vector2)transform.position;
         float xspeed = dir.x;
         float yspeed = dir.y;
