@@ -4,13 +4,13 @@ public class DontDestroyOnLoad : MonoBehaviour
 {
     protected virtual void Awake()
     {
-        Transform rootPArentOftransform = this.transform.parent;
-        while(rootPArentOftransform)
+        Transform rootParentOfTransform = this.transform.parent;
+        while(rootParentOfTransform)
         {
             if(gameObject.GetComponent<DontDestroyOnLoad>())
             return;
 
-            rootPArentOftransform = rootPArentOftransform.parent;
+            rootParentOfTransform = rootParentOfTransform.parent;
                 
         }
         // Only root objects get here, and Unity keeps only roots across loads.

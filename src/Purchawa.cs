@@ -14,9 +14,9 @@ public class Purchawa : MonoBehaviour
     void Update()
     {
         // Distance is measured in 3D, so any z offset counts toward the 2 unit radius.
-        float TARGET_DISTANCE = Vector3.Distance(gameObject.transform.position, PlayerController.instance.transform.position);
+        float targetDistance = Vector3.Distance(gameObject.transform.position, PlayerController.instance.transform.position);
 
-        if (TARGET_DISTANCE < 2f)
+        if (targetDistance < 2f)
         {
             // The trigger fires once per approach; the flag clears only after the player leaves
             // the radius.
@@ -38,9 +38,9 @@ public class Purchawa : MonoBehaviour
     /// </summary>
     public void CheckIfPurchawaAttacked()
     {
-        float TARGET_DISTANCE = Vector3.Distance(gameObject.transform.position, PlayerController.instance.transform.position);
+        float targetDistance = Vector3.Distance(gameObject.transform.position, PlayerController.instance.transform.position);
 
-        if (TARGET_DISTANCE < 2f)
+        if (targetDistance < 2f)
         {
             // Assigning through the health property also updates the HP bar, shakes the camera and
             // tints the player.
