@@ -31,11 +31,10 @@ public class BossFire : MonoBehaviour
 
     void TripleShot(Vector3 pos) 
     {
-        Vector3 pos1 = pos;
         // Side aims rotate the target position ±30° about the z axis through the boss.
-        Vector3 pos2 = transform.position + Quaternion.AngleAxis(30, Vector3.forward) * (pos1 - transform.position);
-        Vector3 pos3 = transform.position + Quaternion.AngleAxis(-30, Vector3.forward) * (pos1 - transform.position);
-        Fire(pos1);
+        Vector3 pos2 = transform.position + Quaternion.AngleAxis(30, Vector3.forward) * (pos - transform.position);
+        Vector3 pos3 = transform.position + Quaternion.AngleAxis(-30, Vector3.forward) * (pos - transform.position);
+        Fire(pos);
         Fire(pos2);
         Fire(pos3);
     }
@@ -47,16 +46,14 @@ public class BossFire : MonoBehaviour
         // The speeds take the raw offset, a target 4 units right gives xspeed 4; Bounce.Start
         // scales it to the bullet's velocity.
         Vector2 dir = (Vector2)pos - (Vector2)transform.position;
-        float xspeed = dir.x;
-        float yspeed = dir.y;
 
         // Atan2 measures from +x, so dir (1,0) gives 0° and rot 90°.
         float rotation = (Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg) + 90;
         Quaternion rot = Quaternion.AngleAxis(rotation, Vector3.forward);
         tempBullet.transform.rotation = rot;
 
-        tempBullet.GetComponent<Bounce>().xspeed = xspeed;
-        tempBullet.GetComponent<Bounce>().yspeed = yspeed;
+        tempBullet.GetComponent<Bounce>().xspeed = dir.x;
+        tempBullet.GetComponent<Bounce>().yspeed = dir.y;
         tempBullet.GetComponent<Bounce>().randomize_direction = false;
         tempBullet.GetComponent<Bounce>().randomize_speed = false;
     }

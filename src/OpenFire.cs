@@ -32,7 +32,7 @@ public class OpenFire : MonoBehaviour {
 	}
 
 	void Fire() {
-		GameObject nb = Instantiate (bullet, transform.position, transform.rotation) as GameObject;
+		GameObject nb = Instantiate (bullet, transform.position, transform.rotation);
 		// The bullet's path adds half of the player's velocity to this offset to lead a moving
 		// target.
 		Vector2 dist = target.transform.position - transform.position;

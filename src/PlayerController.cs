@@ -86,14 +86,12 @@ public class PlayerController : MonoBehaviour
         Quaternion body_rotation = Quaternion.AngleAxis(_destAngle - 90, Vector3.forward);
         // Eases toward the target each frame; a larger _rotationSpeed turns faster.
         _body.transform.rotation = Quaternion.Lerp(_body.transform.rotation, body_rotation,  Time.deltaTime * _rotationSpeed * 10);
-        float diff_body = Quaternion.Angle(_body.transform.rotation, body_rotation);
     }
 
     public float GetAngleToDest()
     {
         // _destHead is never assigned here, so the target head angle is -90 degrees.
         Quaternion head_rotation = Quaternion.AngleAxis(_destHead - 90, Vector3.forward);
-        float diff_head = Mathf.Abs(Quaternion.Angle(_head.transform.rotation, head_rotation));
-        return diff_head;
+        return Mathf.Abs(Quaternion.Angle(_head.transform.rotation, head_rotation));
     }
 }

@@ -18,7 +18,7 @@ public class gethit : MonoBehaviour {
                 // Maxhealth is 100, so the value shown equals health as a percentage.
                 UIManager.Instance.SetHP(maxhealth * _health / 100f);
                 // Shake strength grows with the new health value; at 80 health it is 0.08.
-                CameraShake.instance.Shake((float)0.4, (float)value / 1000);
+                CameraShake.instance.Shake(0.4f, (float)value / 1000);
                 PlayerController.instance._head.gameObject.GetComponent<SpriteRenderer>().color = Color.red;
                 // Cancelling first means repeated hits keep the head red until 0.5 s after the
                 // last one.
