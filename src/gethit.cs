@@ -7,7 +7,7 @@ using UnityEngine;
 public class gethit : MonoBehaviour {
     public const int maxhealth = 100;
 
-    public int _health = 100;
+    public int _health = maxhealth;
 
     public int health
     {
@@ -29,7 +29,7 @@ public class gethit : MonoBehaviour {
             if(gameObject.tag == "Enemy")
             {
                 // Passes the remaining health as a 0 to 1 fraction.
-                GetComponent<EnemyController>().EnemyGotDamage((float)_health/100);
+                GetComponent<EnemyController>().EnemyGotDamage((float)_health/maxhealth);
             }
             }
     }
@@ -97,7 +97,7 @@ public class gethit : MonoBehaviour {
         if (col.gameObject.tag == "Enemy")
         {
             // Touching an enemy costs 10 health; any other non-map contact costs 1.
-            health -= 10;
+            health -= Bounce.ENEMY_BOUNCE_DAMAGE;
         } else
         {
             health--;
